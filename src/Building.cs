@@ -11,7 +11,7 @@ public class Building : FSMState
 
     public Building(FSMBrain bren, Station stas) : base(bren)
     {
-        Buildspeed = bren.GetComponent<ResourceManager>().GatherSpeed;
+        Buildspeed = bren.GetComponent<ResourceManager>().BuildSpeed;
         MyStation = stas;
         OnEnter();
     }

@@ -173,6 +173,6 @@ public class Station : MonoBehaviour
 
     public void AddConstructionPoints()
     {
-
+        myDamNode.addHealth(30f);
     }
 }
