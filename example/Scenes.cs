@@ -103,7 +103,7 @@ public static class Scenes
             item.myAnimator = worker.AddComponent<Animator>();
             worker.AddComponent<FSMBrain>().SearchRadius = 1f;
             var resources = worker.AddComponent<ResourceManager>();
-            (resources.GatherSpeed, resources.RefineSpeed, resources.BuildSpeed, resources.Wood) = (2f, 1f, 2f, log);
+            (resources.GatherSpeed, resources.RefineSpeed, resources.BuildSpeed, resources.Wood) = (2f, 1f, 4f, log);
             worker.AddComponent<Rigidbody>();
             Sphere(worker, 0.5f);
         }

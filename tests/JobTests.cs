@@ -211,13 +211,15 @@ public class JobTests
         Assert.Equal("Beaver2", Play.Get<Station>("RiverStation").AssignedBeaver.name);
         Assert.IsType<Idling>(Play.Get<FSMBrain>("Beaver3").CurrentState);
         Assert.False(Play.Get<Station>("MudStation").isOccupied);
-        Play.Wait(4.8f);
-        Assert.Empty(Play.LogsNear(-10, 2, 0.6f));
+        Play.Wait(2.4f);
         Assert.True(log);
-        Play.Wait(0.4f);
-        Assert.Single(Play.LogsNear(-10, 2, 0.6f));
+        Play.Wait(0.2f);
         Assert.False(log);
         Assert.Equal("1", Play.Get<DamNode>("Dam0").myLevelDisplay.text);
+        Play.Wait(2.2f);
+        Assert.Empty(Play.LogsNear(-10, 2, 0.6f));
+        Play.Wait(0.4f);
+        Assert.Single(Play.LogsNear(-10, 2, 0.6f));
     }
 
     [Fact]

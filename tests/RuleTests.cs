@@ -92,16 +92,17 @@ public class RuleTests
         var river = Play.Get<RiverManager>("River");
         (river.CurrentFlow, river.FlowTransition, river.TargetFlowTransition) = (100f, 1f, 1f);
         Play.Wait(0.02f);
-        for (int i = 0; i < 4; i++)
+        int[] levels = { 1, 2, 3, 4, 0, 0, 1, 0 };
+        for (int i = 0; i < 8; i++)
         {
             var dam = Play.Get<DamNode>("Dam" + i);
-            while (dam.myDamLevel < i + 1) dam.addHealth(30f);
+            while (dam.myDamLevel < levels[i]) dam.addHealth(30f);
         }
         float overflow = river.OverFlow;
         Play.Wait(0.02f);
-        float[] expected = { 100f, 50f, 15f, 2.25f, 0.225f, 0.225f, 0.225f, 0.225f };
+        float[] expected = { 100f, 50f, 15f, 2.25f, 0.225f, 0.225f, 0.225f, 0.1125f };
         for (int i = 0; i < 8; i++) Assert.Equal(expected[i], river.CurrentFlowLevel[i], 4);
-        Assert.Equal(0.225f, river.OverFlow - overflow, 4);
+        Assert.Equal(0.1125f * 0.5f, river.OverFlow - overflow, 3);
     }
 
     [Fact]
