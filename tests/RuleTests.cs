@@ -63,18 +63,12 @@ public class RuleTests
         dam.addHealth(0.5f);
         Assert.Equal(2, river.DamLevels[0]);
 
-        river.DamHP[0] = 35f;
-        Play.Wait(0.02f);
-        Assert.Equal(2, river.DamLevels[0]);
-        river.DamHP[0] = 34.9f;
-        Play.Wait(0.02f);
-        Assert.Equal(1, river.DamLevels[0]);
-        river.DamHP[0] = 1f;
-        Play.Wait(0.02f);
-        Assert.Equal(1, river.DamLevels[0]);
-        river.DamHP[0] = 0.9f;
-        Play.Wait(0.02f);
-        Assert.Equal(0, river.DamLevels[0]);
+        foreach (var (hp, level) in new[] { (35f, 2), (34.9f, 1), (1f, 1), (0.9f, 0) })
+        {
+            river.DamHP[0] = hp;
+            Play.Wait(0.02f);
+            Assert.Equal(level, river.DamLevels[0]);
+        }
 
         for (int i = 0; i < 6; i++) dam.addHealth(30f);
         Assert.Equal(4, river.DamLevels[0]);

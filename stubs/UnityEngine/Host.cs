@@ -91,13 +91,13 @@ namespace UnityEngine
         static IEnumerable<MonoBehaviour> Behaviours() =>
             objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>();
 
-        internal static IEnumerable<Collider> Colliders() =>
+        internal static List<Collider> Colliders() =>
             objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<Collider>().ToList();
 
         /// <summary>Exit, then Enter and Stay, for each pair of overlapping colliders where one is a trigger.</summary>
         static void Triggers()
         {
-            var colliders = Colliders().ToList();
+            var colliders = Colliders();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
@@ -106,6 +106,7 @@ namespace UnityEngine
                     if ((pair.Item1.isTrigger || pair.Item2.isTrigger) && !Related(pair) && pair.Item1.Overlaps(pair.Item2.transform.position, pair.Item2.radius))
                         now.Add(pair);
                 }
+            // A pair that became parent and child, such as an item lifted into the arms, ends without an Exit.
             foreach (var pair in touching.Where(p => !now.Contains(p) && !(p.Item1 && p.Item2 && Related(p))))
                 Send(pair, "OnTriggerExit");
             foreach (var pair in now)
