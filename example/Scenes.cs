@@ -29,6 +29,7 @@ public static class Scenes
         return collider;
     }
 
+    /// <summary>The menu's buttons, with the transition that plays for 1 s before the next scene.</summary>
     static void Menu()
     {
         var loader = Make("LevelLoader").AddComponent<LevelLoader>();
@@ -44,8 +45,7 @@ public static class Scenes
     static void Level()
     {
         Make("Main Camera", 0, -10, tag: "MainCamera").AddComponent<Camera>();
-        var loader = Make("LevelLoader").AddComponent<LevelLoader>();
-        (loader.transition, loader.transitionTime) = (loader.gameObject.AddComponent<Animator>(), 1f);
+        Menu(); // the same LevelLoader as the menu: its buttons and F1
 
         var sprites = Enumerable.Range(1, 4).Select(i => new Sprite { name = "dam" + i }).ToArray();
         var river = Make("River");

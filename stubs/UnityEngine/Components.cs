@@ -24,7 +24,7 @@ namespace UnityEngine
     {
         /// <summary>Only a cast of maxDistance 0 is made here: every live collider that overlaps the sphere.</summary>
         public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 direction, float maxDistance) =>
-            Host.Colliders().Where(c => c.Overlaps(origin, radius)).Select(c => new RaycastHit { collider = c }).ToArray();
+            Host.Live<Collider>().Where(c => c.Overlaps(origin, radius)).Select(c => new RaycastHit { collider = c }).ToArray();
     }
 
     [Flags]

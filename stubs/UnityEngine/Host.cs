@@ -46,19 +46,19 @@ namespace UnityEngine
         {
             Time.deltaTime = dt;
             Time.time += dt;
-            foreach (var b in Behaviours().Where(b => !b.started).ToList())
+            foreach (var b in Live<MonoBehaviour>().Where(b => !b.started).ToList())
             {
                 b.started = true;
                 Call(b, "Start");
             }
             Triggers();
-            foreach (var b in Behaviours().Where(b => b.started).ToList()) Call(b, "Update");
+            foreach (var b in Live<MonoBehaviour>().Where(b => b.started).ToList()) Call(b, "Update");
             foreach (var c in coroutines.ToList())
             {
                 if (!c.owner) coroutines.Remove(c);
                 else if (!(c.routine.Current is WaitForSeconds w) || Time.time >= w.resumeAt) Advance(c.owner, c.routine);
             }
-            foreach (var b in Behaviours().Where(b => b.started).ToList()) Call(b, "LateUpdate");
+            foreach (var b in Live<MonoBehaviour>().Where(b => b.started).ToList()) Call(b, "LateUpdate");
             foreach (var d in destroys.Where(d => Time.time >= d.due).ToList())
             {
                 destroys.Remove(d);
@@ -88,16 +88,13 @@ namespace UnityEngine
             else if (routine.Current is WaitForSeconds next) next.resumeAt = Time.time + next.seconds;
         }
 
-        static IEnumerable<MonoBehaviour> Behaviours() =>
-            objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>();
-
-        internal static List<Collider> Colliders() =>
-            objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<Collider>().ToList();
+        /// <summary>The components of type T on the scene's active objects.</summary>
+        internal static List<T> Live<T>() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().ToList();
 
         /// <summary>Exit, then Enter and Stay, for each pair of overlapping colliders where one is a trigger.</summary>
         static void Triggers()
         {
-            var colliders = Colliders();
+            var colliders = Live<Collider>();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
