@@ -26,10 +26,11 @@ public class ReturnToStart : MonoBehaviour
     }
     IEnumerator LoadLevel(int levelIndex)
     {
-        // Unlike LevelLoader, the wait comes before the trigger, and the load follows in the same
-        // frame.
+        // Unlike LevelLoader, the wait comes before the trigger; the transition then plays for
+        // transitionTime2 seconds before the load.
         yield return new WaitForSeconds(transitionTime);
         transition.SetTrigger("Start");
+        yield return new WaitForSeconds(transitionTime2);
         SceneManager.LoadScene(levelIndex);
 
     }

@@ -44,10 +44,9 @@ public class Station : MonoBehaviour
         }
 
         // A wood-needing station takes one log (ItemID 1) at a time, and only when none is being
-        // consumed.
-        if (needsWood && consumeWood == null && col.gameObject.GetComponent<PickUpObject>() != null && col.gameObject.GetComponent<PickUpObject>().ItemID==1)
+        // consumed and a worker is assigned; until then the log waits inside.
+        if (needsWood && isOccupied && consumeWood == null && col.gameObject.GetComponent<PickUpObject>() != null && col.gameObject.GetComponent<PickUpObject>().ItemID==1)
         {
-            // An assigned worker must be present by the time wood arrives.
             AssignedBeaver.GetComponent<PickUpObject>().StartBuilding();
             consumeWood = col.gameObject;
             // Only Y stays free, so the log can fall straight down but cannot drift or roll away.

@@ -19,11 +19,11 @@ public class WaterPressureManager : MonoBehaviour
     void Update()
     {
         // Every phaseLength seconds the flow jumps to the next pressureState entry; entry 0 is
-        // skipped because the phase increments first.
+        // skipped at first because the phase increments first, and follows the last entry.
         myCounter += 1 * Time.deltaTime;
         if (myCounter >= phaseLength)
         {
-            currentPhase++;
+            currentPhase = (currentPhase + 1) % pressureState.Length;
             myRiver.CurrentFlow = pressureState[currentPhase];
             myCounter = 0;
         }

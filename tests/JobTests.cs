@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -74,6 +76,8 @@ public class JobTests
         Assert.Equal(pressure[1], river.CurrentFlow);
         Play.Wait(10);
         Assert.Equal(pressure[2], river.CurrentFlow);
+        Play.Wait(55);
+        Assert.Equal(pressure[1], river.CurrentFlow);
     }
 
     [Fact]
@@ -197,6 +201,25 @@ public class JobTests
         Assert.InRange(Play.Get<RiverManager>("River").DamHP[0], 29.5f, 30f);
         Assert.False(log);
         Assert.False(worker.myAnimator.GetBool("Building"));
+
+        // A log dropped in the station after its worker is lifted out waits there for a new one.
+        log = Play.NewLog(0, 20);
+        Play.PressEAt(10, 2);
+        Play.PressEAt(20, 20);
+        var output = new StringWriter();
+        var stdout = Console.Out;
+        Console.SetOut(output);
+        Play.PressEAt(0, 20);
+        Play.PressEAt(10, -1);
+        Play.Wait(0.04f);
+        Console.SetOut(stdout);
+        Assert.DoesNotContain("Exception", output.ToString());
+        Assert.Null(station.consumeWood);
+        Play.PressEAt(20, 20);
+        Play.PressEAt(10, -1);
+        Play.Wait(0.04f);
+        Assert.Equal(log, station.consumeWood);
+        Assert.True(worker.myAnimator.GetBool("Building"));
     }
 
     [Fact]
