@@ -202,7 +202,7 @@ public class JobTests
         Assert.False(log);
         Assert.False(worker.myAnimator.GetBool("Building"));
 
-        // A log dropped in the station after its worker is lifted out waits there for a new one.
+        // A log dropped in the station after its worker is lifted out waits there until a worker is put back.
         log = Play.NewLog(0, 20);
         Play.PressEAt(10, 2);
         Play.PressEAt(20, 20);
