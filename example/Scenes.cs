@@ -80,7 +80,7 @@ public static class Scenes
         log.AddComponent<PickUpObject>().ItemID = 1;
         log.AddComponent<Rigidbody>();
         Sphere(log, 0.5f);
-        log.AddComponent<blep>().decel = 0.05f;
+        log.AddComponent<SpawnDrift>().decel = 0.05f;
 
         // Each station's worker stands at its holder, on the edge of the station.
         foreach (var (name, tag, x, z) in new[] { ("TreeStation", "tree", -10f, 0f), ("MudStation", "mud", 0f, -10f), ("RiverStation", "river", 10f, 0f) })

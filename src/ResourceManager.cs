@@ -25,9 +25,9 @@ public class ResourceManager : MonoBehaviour
     {
         Debug.Log("wood spawned!");
         GameObject newWood = Instantiate(Wood, transform.position, Quaternion.identity);
-        // The Wood prefab must carry blep; it pushes against a random flat direction and stops
-        // after 0.7 seconds.
-        newWood.GetComponent<blep>().start(new Vector3(Random.Range(-1f, 1f), 0, Random.Range(-1f, 1f)));
+        // The Wood prefab must carry SpawnDrift; it pushes against a random flat direction and
+        // stops after 0.7 seconds.
+        newWood.GetComponent<SpawnDrift>().StartDrift(new Vector3(Random.Range(-1f, 1f), 0, Random.Range(-1f, 1f)));
     }
 
     public void SpawnRefinedWood()

@@ -73,9 +73,9 @@ public class Station : MonoBehaviour
         myAudioSource.time = 23.7f;
         myAudioSource.Play();
         GameObject newWood = Instantiate(Wood, transform.position, Quaternion.identity);
-        // blep negates the vector, so a Y in -1 to 0 gives an upward or flat drift when decel is
-        // positive.
-        newWood.GetComponent<blep>().start(new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 0), Random.Range(-1f, 1f)));
+        // SpawnDrift negates the vector, so a Y in -1 to 0 gives an upward or flat drift when decel
+        // is positive.
+        newWood.GetComponent<SpawnDrift>().StartDrift(new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 0), Random.Range(-1f, 1f)));
     }
 
     /// <summary>

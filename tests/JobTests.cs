@@ -168,9 +168,9 @@ public class JobTests
         var log = Assert.Single(Play.LogsNear(0, -10, 1));
         Assert.Equal(23.7f, mud.GetComponent<AudioSource>().time);
         Assert.True(mud.GetComponent<AudioSource>().isPlaying);
-        Assert.NotNull(log.GetComponent<blep>());
+        Assert.NotNull(log.GetComponent<SpawnDrift>());
         Play.Wait(0.8f);
-        Assert.Null(log.GetComponent<blep>());
+        Assert.Null(log.GetComponent<SpawnDrift>());
         var rest = log.transform.position;
         Play.Wait(0.2f);
         Assert.Equal(rest, log.transform.position);

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class blep : MonoBehaviour
+public class SpawnDrift : MonoBehaviour
 {
 
     public Vector3 vec;
@@ -23,11 +23,11 @@ public class blep : MonoBehaviour
     }
 
     /// <summary>
-    /// Pushes opposite to vv, scaled by decel; the component removes itself after 0.7 seconds,
-    /// ending the drift.
+    /// Pushes opposite to direction, scaled by decel; the component removes itself after 0.7
+    /// seconds, ending the drift.
     /// </summary>
-    public void start(Vector3 vv) {
-        apvec = vv * -1;
+    public void StartDrift(Vector3 direction) {
+        apvec = direction * -1;
         apvec *= decel;
         isplat = true;
         Destroy(this, 0.7f);
