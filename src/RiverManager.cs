@@ -35,7 +35,7 @@ public class RiverManager : MonoBehaviour
     /// Numbers the dam nodes, seeds the first segment's flow and gives each dam the HP at the top
     /// of its level's band.
     /// </summary>
-    private void Instantiate()
+    private void InitializeDams()
     {
         for (int i = 0; i < DamNum; i++)
         {
@@ -84,7 +84,7 @@ public class RiverManager : MonoBehaviour
     {
         myPressureManager = GetComponent<WaterPressureManager>();
         Instance = this;
-        Instantiate();
+        InitializeDams();
     }
 
     // Update is called once per frame
