@@ -9,10 +9,10 @@ public class Building : FSMState
     float Buildspeed;
     public Station MyStation;
 
-    public Building(FSMBrain bren, Station stas) : base(bren)
+    public Building(FSMBrain brain, Station station) : base(brain)
     {
-        Buildspeed = bren.GetComponent<ResourceManager>().BuildSpeed;
-        MyStation = stas;
+        Buildspeed = brain.GetComponent<ResourceManager>().BuildSpeed;
+        MyStation = station;
         OnEnter();
     }
 

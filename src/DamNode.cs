@@ -11,13 +11,13 @@ public class DamNode : MonoBehaviour
     public Text myLevelDisplay;
 
     public float myCurrentHealth;
-    float oldhealth;
+    float floorHealth;
 
     public SpriteRenderer myDamSprite;
     public Sprite[] mySprites;
 
     /// <summary>
-    /// Level L owns the HP band from oldhealth to myTotalHealth; for example, level 2 spans 35 to
+    /// Level L owns the HP band from floorHealth to myTotalHealth; for example, level 2 spans 35 to
     /// 60.
     /// </summary>
     public void changeLevel(int levelChange)
@@ -27,23 +27,23 @@ public class DamNode : MonoBehaviour
         switch (myDamLevel)
         {
             case 0:
-                oldhealth = 0f;
+                floorHealth = 0f;
                 myTotalHealth = 1f;
                 break;
             case 1:
-                oldhealth = 0f;
+                floorHealth = 0f;
                 myTotalHealth = 35f;
                 break;
             case 2:
-                oldhealth = 35f;
+                floorHealth = 35f;
                 myTotalHealth = 60f;
                 break;
             case 3:
-                oldhealth = 60f;
+                floorHealth = 60f;
                 myTotalHealth = 85f;
                 break;
             case 4:
-                oldhealth = 85f;
+                floorHealth = 85f;
                 myTotalHealth = 100f;
                 break;
             // Level 5 is clamped back to 4 and keeps the 85 to 100 band.
@@ -86,7 +86,7 @@ public class DamNode : MonoBehaviour
     {
         myCurrentHealth = RiverManager.Instance.DamHP[myDamID];
         // Shows progress within the current band: HP 47 at level 2 gives (47-35)/(60-35) = 0.48.
-        myHealthDisplay.value = (myCurrentHealth - oldhealth) / (myTotalHealth - oldhealth);
+        myHealthDisplay.value = (myCurrentHealth - floorHealth) / (myTotalHealth - floorHealth);
 
 
         // The P key adds 5 health directly.

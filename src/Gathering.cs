@@ -7,9 +7,9 @@ public class Gathering : FSMState
     float Gatherspeed;
     public float GatherInterval = 10;
 
-    public Gathering(FSMBrain bren) : base(bren)
+    public Gathering(FSMBrain brain) : base(brain)
     {
-        Gatherspeed = bren.GetComponent<ResourceManager>().GatherSpeed;
+        Gatherspeed = brain.GetComponent<ResourceManager>().GatherSpeed;
         // OnEnter is called here because ChangeState only exits the old state.
         OnEnter();
     }

@@ -9,7 +9,7 @@ public class Idling : FSMState
     /// <summary>
     /// Entered when hits exist but none is a free tree, mud or river station.
     /// </summary>
-    public Idling(FSMBrain bren) : base(bren)
+    public Idling(FSMBrain brain) : base(brain)
     {
         OnEnter();
     }

@@ -7,7 +7,7 @@ public class Lifted : FSMState
 {
 
 
-    public Lifted(FSMBrain bren) : base(bren)
+    public Lifted(FSMBrain brain) : base(brain)
     {
 
     }

@@ -7,9 +7,9 @@ public class PickUpObject : MonoBehaviour
     public Station myStation;
     public Animator myAnimator;
 
-    public void AssignStation(Station stas)
+    public void AssignStation(Station station)
     {
-        myStation = stas;
+        myStation = station;
     }
 
     /// <summary>

@@ -9,9 +9,9 @@ public class Refining : FSMState
     /// <summary>
     /// Reads RefineSpeed from the worker's ResourceManager, which must be present.
     /// </summary>
-    public Refining(FSMBrain bren) : base(bren)
+    public Refining(FSMBrain brain) : base(brain)
     {
-        Refinespeed = bren.GetComponent<ResourceManager>().RefineSpeed;
+        Refinespeed = brain.GetComponent<ResourceManager>().RefineSpeed;
         // OnEnter is called here because ChangeState does not call it.
         OnEnter();
     }

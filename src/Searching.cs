@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class Searching : FSMState
 {
-    public Searching(FSMBrain bren) : base(bren)
+    public Searching(FSMBrain brain) : base(brain)
     {
 
     }

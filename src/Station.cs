@@ -150,12 +150,12 @@ public class Station : MonoBehaviour
     /// <summary>
     /// Does not check isOccupied; the callers shown check it first.
     /// </summary>
-    public void AssignWorker(GameObject beev)
+    public void AssignWorker(GameObject beaver)
     {
-        AssignedBeaver = beev;
+        AssignedBeaver = beaver;
         isOccupied = true;
-        beev.GetComponent<PickUpObject>().AssignStation(this);
-        beev.gameObject.transform.position = MyBeevHolder.transform.position;
+        beaver.GetComponent<PickUpObject>().AssignStation(this);
+        beaver.gameObject.transform.position = MyBeevHolder.transform.position;
 
     }
 
