@@ -118,7 +118,7 @@ public class PickUpItem : MonoBehaviour
                 // goes back to false.
                 if (inStation == true && HighlightedObject.GetComponent<PickUpObject>().myStation != null)
                 {
-                    HighlightedObject.GetComponent<PickUpObject>().myStation.GetComponent<Station>().DeassignWorker();
+                    HighlightedObject.GetComponent<PickUpObject>().myStation.DeassignWorker();
                 }
                 heldText.text = "Drop " + HighlightedObject.name;
                 HeldObject = HighlightedObject;

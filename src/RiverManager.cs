@@ -143,10 +143,8 @@ public class RiverManager : MonoBehaviour
 
             // TargetFlowTransition eases the interflow and FlowTransition eases the shown level;
             // Mathf.Lerp clamps t, so 1 applies a change at once and 0 freezes it.
-            float newinterflow = Mathf.Lerp(InterflowLevels[i], InterflowLevels[i - 1] * decayRate, TargetFlowTransition);
-            InterflowLevels[i] = newinterflow;
-            float set = Mathf.Lerp(CurrentFlowLevel[i], InterflowLevels[i], FlowTransition);
-            CurrentFlowLevel[i] = set;
+            InterflowLevels[i] = Mathf.Lerp(InterflowLevels[i], InterflowLevels[i - 1] * decayRate, TargetFlowTransition);
+            CurrentFlowLevel[i] = Mathf.Lerp(CurrentFlowLevel[i], InterflowLevels[i], FlowTransition);
             CurrentFlowLevelDisplay[i].text = CurrentFlowLevel[i].ToString("F1");
 
             // The factor used for segment 7, which comes from dam 6's level, is reused for

@@ -39,8 +39,8 @@ public class Station : MonoBehaviour
             {
                 canBeAssigned = true;
             }
-            col.gameObject.GetComponent<ObjectHolder>().myArms.GetComponent<PickUpItem>().inStation = true;
-            col.gameObject.GetComponent<ObjectHolder>().myArms.GetComponent<PickUpItem>().currStation = this;
+            col.gameObject.GetComponent<ObjectHolder>().myArms.inStation = true;
+            col.gameObject.GetComponent<ObjectHolder>().myArms.currStation = this;
         }
 
         // A wood-needing station takes one log (ItemID 1) at a time, and only when none is being
@@ -62,8 +62,8 @@ public class Station : MonoBehaviour
         if (col.gameObject.tag == "Player")
         {
             canBeAssigned = false;
-            col.gameObject.GetComponent<ObjectHolder>().myArms.GetComponent<PickUpItem>().inStation = false;
-            col.gameObject.GetComponent<ObjectHolder>().myArms.GetComponent<PickUpItem>().currStation = null;
+            col.gameObject.GetComponent<ObjectHolder>().myArms.inStation = false;
+            col.gameObject.GetComponent<ObjectHolder>().myArms.currStation = null;
         }
     }
 
@@ -155,7 +155,7 @@ public class Station : MonoBehaviour
         AssignedBeaver = beaver;
         isOccupied = true;
         beaver.GetComponent<PickUpObject>().AssignStation(this);
-        beaver.gameObject.transform.position = MyBeevHolder.transform.position;
+        beaver.transform.position = MyBeevHolder.transform.position;
 
     }
 

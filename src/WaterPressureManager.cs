@@ -20,7 +20,7 @@ public class WaterPressureManager : MonoBehaviour
     {
         // Every phaseLength seconds the flow jumps to the next pressureState entry; entry 0 is
         // skipped at first because the phase increments first, and follows the last entry.
-        myCounter += 1 * Time.deltaTime;
+        myCounter += Time.deltaTime;
         if (myCounter >= phaseLength)
         {
             currentPhase = (currentPhase + 1) % pressureState.Length;

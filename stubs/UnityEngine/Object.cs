@@ -61,7 +61,6 @@ namespace UnityEngine
         bool activeSelf = true;
         public string tag = "Untagged";
         public Transform transform;
-        public GameObject gameObject => this;
 
         public GameObject(string name)
         {
