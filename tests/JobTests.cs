@@ -6,11 +6,11 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>One test for each job of the game, J1 to J12, played through the scenes that example/ builds.</summary>
+/// <summary>One test for each job of the game, played through the scenes that example/ builds.</summary>
 public class JobTests
 {
     [Fact]
-    public void J1_RiverFlowEasesDownstreamAndKeyOneRaisesIt()
+    public void RiverFlowEasesDownstreamAndKeyOneRaisesIt()
     {
         Play.Load(1);
         var river = Play.Get<RiverManager>("River");
@@ -28,7 +28,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J2_FlowWearsADamDownALevel()
+    public void FlowWearsADamDownALevel()
     {
         Play.Load(1);
         Play.Wait(0.02f);
@@ -48,7 +48,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J3_KeyPRepairsEveryDamAndTheSliderShowsTheBand()
+    public void KeyPRepairsEveryDamAndTheSliderShowsTheBand()
     {
         Play.Load(1);
         Play.Wait(0.02f);
@@ -65,7 +65,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J4_EachPhaseTakesTheNextPressure()
+    public void EachPhaseTakesTheNextPressure()
     {
         Play.Load(1);
         var river = Play.Get<RiverManager>("River");
@@ -81,7 +81,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J5_TheGaugeFollowsTheFlowAndItsMarkerOnlyRises()
+    public void TheGaugeFollowsTheFlowAndItsMarkerOnlyRises()
     {
         Play.Load(1);
         var river = Play.Get<RiverManager>("River");
@@ -104,7 +104,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J6_ThePlayerCarriesAWorkerAndALog()
+    public void ThePlayerCarriesAWorkerAndALog()
     {
         Play.Load(1);
         Play.Wait(0.02f);
@@ -135,7 +135,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J7_AWorkerDroppedInAFreeStationWorksThereUntilLifted()
+    public void AWorkerDroppedInAFreeStationWorksThereUntilLifted()
     {
         Play.Load(1);
         Play.Wait(0.02f);
@@ -153,7 +153,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J8_AnOccupiedStationFillsAndSpawnsItsItem()
+    public void AnOccupiedStationFillsAndSpawnsItsItem()
     {
         Play.Load(1);
         Play.Wait(0.02f);
@@ -181,7 +181,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J9_ADamStationTurnsALogIntoDamHealth()
+    public void ADamStationTurnsALogIntoDamHealth()
     {
         Play.Load(1);
         Play.Wait(0.02f);
@@ -223,7 +223,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J10_WorkersTakeTheirStationsAndWork()
+    public void WorkersTakeTheirStationsAndWork()
     {
         Play.Load(1);
         var log = Play.NewLog(10, 3);
@@ -246,7 +246,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_ScenesFollowTheButtonsAndTheEndGoesBackToTheStart()
+    public void ScenesFollowTheButtonsAndTheEndGoesBackToTheStart()
     {
         Play.Load(0);
         var loader = Play.Get<LevelLoader>("LevelLoader");
@@ -269,7 +269,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_TheMeshFacesTheCameraAndCopiesTheSprite()
+    public void TheMeshFacesTheCameraAndCopiesTheSprite()
     {
         Play.Load(1);
         Play.Wait(0.02f);
